@@ -1,0 +1,6 @@
+public enum AspectRatioExtended
+{
+	NAN,
+	iPhone,
+	iPad
+}

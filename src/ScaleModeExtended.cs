@@ -1,0 +1,6 @@
+public enum ScaleModeExtended
+{
+	NAN,
+	ScaleToFit,
+	ScaleToFill
+}
