@@ -34,7 +34,7 @@ public class SetupScale : MonoBehaviour
 	
 	public virtual bool isAspectRatioSameWithEditor()
 	{
-		return true;
+		return aspectRatioTypeInEditorMode == aspectRatioTypeInCurrentDevice;
 	}
 	
 	public virtual void scaleTheTextureWithScreen()
