@@ -104,7 +104,7 @@ static class Program
 	{
 		var scene = new Scene();
 		Scene.Frame();
-		Console.WriteLine($"start: screen 1024x768, button A scale {scene.buttonA.transform.localScale}, fov {GameGUI.originalFOV}, playing {scene.Playing()}");
+		Console.WriteLine($"start: screen {Screen.width}x{Screen.height}, button A scale {scene.buttonA.transform.localScale}, fov {GameGUI.originalFOV}, playing {scene.Playing()}");
 
 		Scene.Frame(Scene.On(scene.joystick, TouchPhase.Began, 0, 60));
 		for (int i = 0; i < 4; i++) Scene.Frame(Scene.On(scene.joystick, TouchPhase.Stationary, 0, 60));
