@@ -61,11 +61,11 @@ namespace UnityEngine
 			{
 				Vector3 forward = this * new Vector3(0, 0, 1), right = this * new Vector3(1, 0, 0), up = this * new Vector3(0, 1, 0);
 				float pitch = (float)Math.Asin(Mathf.Clamp(-forward.y, -1, 1)), yaw, roll = 0;
-				if (Mathf.Abs(forward.y) > 0.9999F) yaw = (float)Math.Atan2(-right.z, right.x);
+				if (Mathf.Abs(forward.y) > 0.9999F) yaw = Mathf.Atan2(-right.z, right.x);
 				else
 				{
-					yaw = (float)Math.Atan2(forward.x, forward.z);
-					roll = (float)Math.Atan2(right.y, up.y);
+					yaw = Mathf.Atan2(forward.x, forward.z);
+					roll = Mathf.Atan2(right.y, up.y);
 				}
 				return new Vector3(Degrees360(pitch), Degrees360(yaw), Degrees360(roll));
 			}
