@@ -150,8 +150,8 @@ static class Program
 		Console.WriteLine($"left arrow for one frame: pivot {before} -> {scene.orbit.transform.rotation.eulerAngles}");
 
 		Camera.main.fov = 40;
-		scene.orbit.ResetCamera(new Vector3(0, 0, 0));
-		Console.WriteLine($"ResetCamera(0, 0, 0) after a zoom to 40: fov {Camera.main.fov}, pivot {scene.orbit.transform.rotation.eulerAngles}");
+		scene.orbit.ResetCamera(before);
+		Console.WriteLine($"ResetCamera{before} after a zoom to 40: fov {Camera.main.fov}, pivot {scene.orbit.transform.rotation.eulerAngles}");
 
 		scene.animationController.SendMessage("OnEndGame");
 		Scene.Press(scene.buttonC, 3);

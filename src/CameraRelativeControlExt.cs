@@ -58,20 +58,19 @@ public class CameraRelativeControlExt : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Camera.main.fov = GameGUI.originalFOV;
 		this.cameraPivot.Rotate(0, 0, 0, UnityEngine.Space.World);
-		var rot = this.cameraPivot.rotation;
+		var rot = this.cameraPivot.eulerAngles;
 		var eulerx = cameraPivotRot.x;
-		// The components of cameraPivotRot are written straight into the quaternion's x, y and z
-		// fields, while w keeps its current value.
+		// The Euler angles of cameraPivotRot are set on the pivot one axis at a time.
 		rot.x = eulerx;
-		this.cameraPivot.rotation = rot;
-		var euleryQuat = this.cameraPivot.rotation;
+		this.cameraPivot.eulerAngles = rot;
+		var euleryQuat = this.cameraPivot.eulerAngles;
 		var eulery = cameraPivotRot.y;
 		euleryQuat.y = eulery;
-		this.cameraPivot.rotation = euleryQuat;
-		var eulerzQuat = this.cameraPivot.rotation;
+		this.cameraPivot.eulerAngles = euleryQuat;
+		var eulerzQuat = this.cameraPivot.eulerAngles;
 		var eulerz = cameraPivotRot.z;
 		eulerzQuat.z = eulerz;
-		this.cameraPivot.rotation = eulerzQuat;
+		this.cameraPivot.eulerAngles = eulerzQuat;
 	}
 	public virtual void Main()
 	{}

@@ -184,6 +184,8 @@ public class JobTests
 		Assert.Equal(45, scene.camera1.fov);
 		Quaternion rotation = scene.orbit.transform.rotation;
 		Near(new Vector3(0, 0, 0), new Vector3(rotation.x, rotation.y, rotation.z));
+		scene.orbit.ResetCamera(new Vector3(20, 50, 10));
+		Near(new Vector3(20, 50, 10), scene.orbit.transform.rotation.eulerAngles);
 	}
 
 	[Fact]

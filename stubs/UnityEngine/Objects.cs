@@ -77,6 +77,12 @@ namespace UnityEngine
 			}
 		}
 
+		public Vector3 eulerAngles
+		{
+			get => rotation.eulerAngles;
+			set => rotation = Quaternion.Euler(value.x, value.y, value.z);
+		}
+
 		public Vector3 up => rotation * new Vector3(0, 1, 0);
 
 		/// <summary>Setting it turns the object to face that way, keeping world up.</summary>
