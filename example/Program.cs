@@ -126,9 +126,9 @@ static class Program
 		Console.WriteLine($"A tapped in the air: character {scene.character.transform.position}");
 
 		Scene.Press(scene.buttonB, 0);
-		Console.WriteLine($"B tapped: active camera {Camera.main.gameObject.name}");
+		Console.WriteLine($"B tapped: active camera {Camera.main.gameObject.name}, at {Camera.main.transform.position}");
 		Scene.Press(scene.buttonB, 0);
-		Console.WriteLine($"B tapped again: active camera {Camera.main.gameObject.name}, at {Camera.main.transform.position}");
+		Console.WriteLine($"B tapped again: active camera {Camera.main.gameObject.name}");
 
 		Scene.Frame(Scene.On(scene.buttonD, TouchPhase.Began));
 		var ball = GameObject.Find("Sphere");

@@ -41,9 +41,9 @@ public class ControllerGameSimple : UnityEngine.MonoBehaviour
 	}
 	public virtual void ButtonBTouchedDown()
 	{
-		// The flag names the camera that the next press shows. Because it starts true, the first
-		// press keeps the follow camera and the second press shows the top view.
-		if(this.isCamera1)
+		// The flag names the camera that is showing, and each press shows the other one, so the
+		// first press shows the top view.
+		if(!this.isCamera1)
 		{
 			this.gameObjectCamera2TopView.active = false;
 			this.gameObjectCamera1FollowWithZoom.active = true;

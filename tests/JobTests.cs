@@ -80,14 +80,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void ButtonBKeepsCamera1FirstThenShowsTheTopView()
+	public void ButtonBShowsTheTopViewThenCamera1Again()
 	{
-		Scene.Press(scene.buttonB, 0);
-		Assert.True(scene.camera1.gameObject.active);
-		Assert.False(scene.camera2.gameObject.active);
 		Scene.Press(scene.buttonB, 0);
 		Assert.False(scene.camera1.gameObject.active);
 		Assert.Same(scene.camera2, Camera.main);
+		Scene.Press(scene.buttonB, 0);
+		Assert.True(scene.camera1.gameObject.active);
+		Assert.False(scene.camera2.gameObject.active);
 	}
 
 	[Fact]
