@@ -30,28 +30,24 @@ public class FollowTransformExt : UnityEngine.MonoBehaviour
 		// sine, scaled by force, sensitivity and deltaTime.
 		this.thisTransform.Rotate(((UnityEngine.Mathf.Cos(this.joystickToControl.outputAngleRad) * this.joystickSensitivity.x) * this.joystickToControl.outputForce) * UnityEngine.Time.deltaTime, (((-1 * UnityEngine.Mathf.Sin(this.joystickToControl.outputAngleRad)) * this.joystickSensitivity.y) * this.joystickToControl.outputForce) * UnityEngine.Time.deltaTime, 0, UnityEngine.Space.Self);
 		// Each axis is clamped in turn, and the rotation is re-read after every write.
-		var StrafeLimitedX = this.limitAngle(this.thisTransform.rotation.eulerAngles.x, this.joystickAngleLimits.x);
-		var StrafeLimitedXQuat = this.thisTransform.rotation;
-		var StrafeLimitedXEuler = StrafeLimitedXQuat.eulerAngles;
-		var StrafeLimitedXEulerx = StrafeLimitedX;
-		StrafeLimitedXEuler.x = StrafeLimitedXEulerx;
-		var StrafeLimitedXEulertransform = (StrafeLimitedXQuat.eulerAngles = StrafeLimitedXEuler);
-		this.thisTransform.rotation = StrafeLimitedXQuat;
-		var StrafeLimitedY = this.limitAngle(this.thisTransform.rotation.eulerAngles.y, this.joystickAngleLimits.y);
-		var StrafeLimitedYQuat = this.thisTransform.rotation;
-		var StrafeLimitedYEuler = StrafeLimitedYQuat.eulerAngles;
-		var StrafeLimitedYEulery = StrafeLimitedY;
-		StrafeLimitedYEuler.y = StrafeLimitedYEulery;
-		StrafeLimitedYQuat.eulerAngles = StrafeLimitedYEuler;
-		this.thisTransform.rotation = StrafeLimitedYQuat;
+		var limitedX = this.limitAngle(this.thisTransform.rotation.eulerAngles.x, this.joystickAngleLimits.x);
+		var limitedXQuat = this.thisTransform.rotation;
+		var limitedXEuler = limitedXQuat.eulerAngles;
+		limitedXEuler.x = limitedX;
+		limitedXQuat.eulerAngles = limitedXEuler;
+		this.thisTransform.rotation = limitedXQuat;
+		var limitedY = this.limitAngle(this.thisTransform.rotation.eulerAngles.y, this.joystickAngleLimits.y);
+		var limitedYQuat = this.thisTransform.rotation;
+		var limitedYEuler = limitedYQuat.eulerAngles;
+		limitedYEuler.y = limitedY;
+		limitedYQuat.eulerAngles = limitedYEuler;
+		this.thisTransform.rotation = limitedYQuat;
 		// Roll is always forced to zero.
-		var StrafeLimitedZ = 0;
-		var StrafeLimitedZQuat = this.thisTransform.rotation;
-		var StrafeLimitedZEuler = StrafeLimitedZQuat.eulerAngles;
-		var StrafeLimitedZEulerz = StrafeLimitedZ;
-		StrafeLimitedZEuler.z = StrafeLimitedZEulerz;
-		StrafeLimitedZQuat.eulerAngles = StrafeLimitedZEuler;
-		this.thisTransform.rotation = StrafeLimitedZQuat;
+		var limitedZQuat = this.thisTransform.rotation;
+		var limitedZEuler = limitedZQuat.eulerAngles;
+		limitedZEuler.z = 0;
+		limitedZQuat.eulerAngles = limitedZEuler;
+		this.thisTransform.rotation = limitedZQuat;
 		// faceForward replaces any joystick rotation from this frame.
 		if(this.faceForward) this.thisTransform.forward = this.targetTransform.forward;
 	}
