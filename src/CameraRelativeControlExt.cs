@@ -59,18 +59,15 @@ public class CameraRelativeControlExt : UnityEngine.MonoBehaviour
 		UnityEngine.Camera.main.fov = GameGUI.originalFOV;
 		this.cameraPivot.Rotate(0, 0, 0, UnityEngine.Space.World);
 		var rot = this.cameraPivot.eulerAngles;
-		var eulerx = cameraPivotRot.x;
 		// The Euler angles of cameraPivotRot are set on the pivot one axis at a time.
-		rot.x = eulerx;
+		rot.x = cameraPivotRot.x;
 		this.cameraPivot.eulerAngles = rot;
-		var euleryQuat = this.cameraPivot.eulerAngles;
-		var eulery = cameraPivotRot.y;
-		euleryQuat.y = eulery;
-		this.cameraPivot.eulerAngles = euleryQuat;
-		var eulerzQuat = this.cameraPivot.eulerAngles;
-		var eulerz = cameraPivotRot.z;
-		eulerzQuat.z = eulerz;
-		this.cameraPivot.eulerAngles = eulerzQuat;
+		var eulery = this.cameraPivot.eulerAngles;
+		eulery.y = cameraPivotRot.y;
+		this.cameraPivot.eulerAngles = eulery;
+		var eulerz = this.cameraPivot.eulerAngles;
+		eulerz.z = cameraPivotRot.z;
+		this.cameraPivot.eulerAngles = eulerz;
 	}
 	public virtual void Main()
 	{}
