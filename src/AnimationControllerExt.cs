@@ -65,18 +65,18 @@ public class AnimationControllerExt : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		UnityEngine.Vector3 velocity = this.character.velocity;
-		UnityEngine.Vector3 ZerovelocityY = velocity;
+		UnityEngine.Vector3 horizontalVelocity = velocity;
 		// Vertical velocity is dropped so that jumping or falling alone does not count as running.
-		ZerovelocityY.y = 0;
-		float speed = ZerovelocityY.magnitude;
+		horizontalVelocity.y = 0;
+		float speed = horizontalVelocity.magnitude;
 		float upwardsSpeed = UnityEngine.Vector3.Dot(this.thisTransform.up, velocity);
-		var hspeed2 = 0.0F;
+		var speedFraction = 0.0F;
 		if ((speed > 0))
 		{
 			// For example, speed 3 with maxForwardSpeed 6 gives 0.5, so the run plays at
 			// Lerp(0.25, 1, 0.5) = 0.625.
-			hspeed2 = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs((speed / this.maxForwardSpeed)), 0, this.maxForwardSpeed);
-			this.animationTarget["run"].speed = UnityEngine.Mathf.Lerp(0.25F, 1.0F, hspeed2);
+			speedFraction = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Abs((speed / this.maxForwardSpeed)), 0, this.maxForwardSpeed);
+			this.animationTarget["run"].speed = UnityEngine.Mathf.Lerp(0.25F, 1.0F, speedFraction);
 			this.animationTarget.CrossFade("run");
 		}
 		else
