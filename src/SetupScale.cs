@@ -40,7 +40,7 @@ public class SetupScale : MonoBehaviour
 	public virtual void scaleTheTextureWithScreen()
 	{
 		float currentAspectRatioValue = 0;
-	    float scrAspect = (float)Screen.width * 1.0f / (float)Screen.height;
+	    float scrAspect = (float)Screen.width / Screen.height;
 		float transformAspect = transform.localScale.x / transform.localScale.y;
 		/********************Aspect Ratio of the screens**************/
 		if (aspectRatioTypeInEditorMode == AspectRatioExtended.iPhone)
